@@ -1,0 +1,21 @@
+// Stand-ins for Unity's Standard Assets scripts CharacterMotor and MouseLook: the members that
+// the game's scripts call. The engine's collision (here the host) sets isObstacleCollider.
+using UnityEngine;
+
+public class CharacterMotor : MonoBehaviour {
+	public bool canControl				= true;
+	public bool isObstacleCollider		= false;
+	public Vector3 velocity;
+
+	public void SetControllable(bool controllable) {
+		canControl						= controllable;
+	}
+
+	public void SetVelocity(Vector3 velocity) {
+		this.velocity					= velocity;
+	}
+}
+
+public class MouseLook : MonoBehaviour {
+	public float minimumY				= -60F;
+}
