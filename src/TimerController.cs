@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class TimerController : MonoBehaviour {
-	private float time				= 0;
+	private double time				= 0;
 	private bool isRun				= false;
 
 	// Start counting from zero
