@@ -5,14 +5,13 @@ using UnityEngine;
 public class CharacterMotor : MonoBehaviour {
 	public bool canControl				= true;
 	public bool isObstacleCollider		= false;
-	public Vector3 velocity;
 
 	public void SetControllable(bool controllable) {
 		canControl						= controllable;
 	}
 
+	// The motor's movement is the host's part here
 	public void SetVelocity(Vector3 velocity) {
-		this.velocity					= velocity;
 	}
 }
 

@@ -21,7 +21,7 @@ namespace UnityEngine {
 			Engine.scene.Remove(obj as GameObject);
 		}
 
-		// The active scene objects of that type, in an array of that type
+		// The active scene objects of that type, as an array of that type
 		public static Object[] FindObjectsOfType(Type type) {
 			return Engine.scene.Where(o => o.activeInHierarchy && type.IsInstanceOfType(o)).ToArray();
 		}
@@ -32,7 +32,6 @@ namespace UnityEngine {
 		public bool activeSelf				= true;
 		internal List<Component> components	= new List<Component>();
 
-		// A new object in the scene
 		public GameObject(string name) {
 			this.name				= name;
 			transform				= new Transform { gameObject = this };
@@ -40,7 +39,7 @@ namespace UnityEngine {
 		}
 
 		public GameObject gameObject => this;
-		public bool activeInHierarchy => activeSelf && (transform.parent == null ? Engine.scene.Contains(this) : transform.parent.gameObject.activeInHierarchy);
+		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		public void SetActive(bool value) {
 			activeSelf				= value;
@@ -62,7 +61,6 @@ namespace UnityEngine {
 			return Engine.scene.FirstOrDefault(o => o.activeInHierarchy && o.name == path[path.Length - 1] && (path.Length == 1 || o.transform.parent?.gameObject.name == path[0]));
 		}
 
-		// Calls that method on each component that has it
 		public void SendMessage(string method, object value) {
 			foreach (Component component in components.ToList()) {
 				Engine.Call(component, method, value);
@@ -170,7 +168,6 @@ namespace UnityEngine {
 	public static class GUI {
 		public static GUISkin skin;
 
-		// True when this frame's click falls inside the button
 		public static bool Button(Rect position, string text) {
 			Engine.buttons.Add((text, position));
 			Vector3? click			= Engine.click;
@@ -186,15 +183,10 @@ namespace UnityEngine {
 		internal static HashSet<string> pressed				= new HashSet<string>();
 		internal static Vector3? click;
 
-		// Awake, Start before the first Update, Update and OnGUI, as one frame of that many seconds runs them
+		// One frame: Awake, Start before the first Update, Update, OnGUI
 		public static void Frame(float seconds) {
 			Time.deltaTime			= seconds * Time.timeScale;
-			foreach (Component component in Live()) {
-				if (!component.awoken && component.gameObject.activeInHierarchy) {
-					component.awoken	= true;
-					Call(component, "Awake");
-				}
-			}
+			Wake();
 			foreach (Component component in Live()) {
 				if (component.awoken && Runs(component)) {
 					if (!component.started) {
@@ -204,9 +196,10 @@ namespace UnityEngine {
 					Call(component, "Update");
 				}
 			}
+			Wake();
 			buttons.Clear();
 			foreach (Component component in Live()) {
-				if (component.started && Runs(component)) {
+				if (component.awoken && Runs(component)) {
 					Call(component, "OnGUI");
 				}
 			}
@@ -214,7 +207,6 @@ namespace UnityEngine {
 			click					= null;
 		}
 
-		// A button or key, pressed in the next frame
 		public static void Press(string name) {
 			pressed.Add(name);
 		}
@@ -231,7 +223,6 @@ namespace UnityEngine {
 			return prefab;
 		}
 
-		// An empty scene and the statics as at start
 		public static void Reset() {
 			scene.Clear();
 			buttons.Clear();
@@ -248,7 +239,16 @@ namespace UnityEngine {
 			info?.Invoke(component, info.GetParameters().Length == 0 ? null : new[] { value });
 		}
 
-		// The scene's components as they stand when a phase begins
+		// Awake, once, on each component of an active object
+		private static void Wake() {
+			foreach (Component component in Live()) {
+				if (!component.awoken && component.gameObject.activeInHierarchy) {
+					component.awoken	= true;
+					Call(component, "Awake");
+				}
+			}
+		}
+
 		private static List<Component> Live() {
 			return scene.SelectMany(o => o.components).ToList();
 		}
