@@ -33,7 +33,7 @@ public static class Program {
 		box.length							= 50;
 		box.endLevel						= GameObject.Find("Level1/EndLevel");
 		levelController.menu.AddComponent<MenuController>().chooseMenu	= new GameObject("ChooseMenu");
-		GameObject.Find("ChooseMenu").SetActive(false);
+		GameObject.Find("ChooseMenu").AddComponent<ChooseMenuController>().gameObject.SetActive(false);
 		foreach (string label in labels) {
 			Menu item						= new GameObject(label).AddComponent<Menu>();
 			item.transform.parent			= levelController.menu.transform;
@@ -50,6 +50,8 @@ public static class Program {
 	public static GameObject Get(string name) {
 		return Engine.scene.First(o => o.name == name);
 	}
+
+	public static LevelController Levels => Get("LevelController").GetComponent<LevelController>();
 
 	// Runs one typed command and its frames; false for an unknown command
 	public static bool Command(string line) {
@@ -78,18 +80,17 @@ public static class Program {
 			case "press" when words.Length == 2:
 				Engine.Press(words[1]);
 				break;
-			// The motor moves only a controllable player, and the goal is entered while it has a size
-			case "move" when words.Length == 4 && motor.canControl:
-				player.transform.position	= new Vector3(Number(words[1]), Number(words[2]), Number(words[3]));
-				break;
-			case "reach" when motor.canControl:
-				GameObject endLevel			= GameObject.Find("Level" + (Get("LevelController").GetComponent<LevelController>().level + 1) + "/EndLevel");
-				if (endLevel.transform.localScale.magnitude > 0) {
-					endLevel.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+			// The motor moves only a controllable player, into the goal only while it has a size
+			case "move" when words.Length == 4:
+				if (motor.canControl) {
+					player.transform.position	= new Vector3(Number(words[1]), Number(words[2]), Number(words[3]));
 				}
 				break;
-			case "move":
 			case "reach":
+				GameObject endLevel			= GameObject.Find("Level" + (Levels.level + 1) + "/EndLevel");
+				if (motor.canControl && endLevel.transform.localScale.magnitude > 0) {
+					endLevel.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+				}
 				break;
 			case "hit":
 				motor.isObstacleCollider	= true;
@@ -112,7 +113,7 @@ public static class Program {
 
 	// The game's state, printed after each command
 	public static string State() {
-		LevelController levels				= Get("LevelController").GetComponent<LevelController>();
+		LevelController levels				= Levels;
 		GameObject player					= Get("Player");
 		var shown							= new[] { "Menu", "ChooseMenu", "Main Camera" }.Concat(levels.finalCamers.Select(c => c.name)).Where(n => Get(n).activeSelf);
 		return $"level {levels.level} of {levels.maxLevel}, reached {levels.currentMaxLevel}, best times {string.Join(" ", levels.timerLevels)}\n"
