@@ -188,7 +188,7 @@ namespace UnityEngine {
 			Time.deltaTime			= seconds * Time.timeScale;
 			Wake();
 			foreach (Component component in Live()) {
-				if (component.awoken && Runs(component)) {
+				if (Runs(component)) {
 					if (!component.started) {
 						component.started	= true;
 						Call(component, "Start");
@@ -199,7 +199,7 @@ namespace UnityEngine {
 			Wake();
 			buttons.Clear();
 			foreach (Component component in Live()) {
-				if (component.awoken && Runs(component)) {
+				if (Runs(component)) {
 					Call(component, "OnGUI");
 				}
 			}
@@ -253,8 +253,9 @@ namespace UnityEngine {
 			return scene.SelectMany(o => o.components).ToList();
 		}
 
+		// Awake, on an active object, and enabled
 		private static bool Runs(Component component) {
-			return component.gameObject.activeInHierarchy && (!(component is Behaviour behaviour) || behaviour.enabled);
+			return component.awoken && component.gameObject.activeInHierarchy && (!(component is Behaviour behaviour) || behaviour.enabled);
 		}
 	}
 }
