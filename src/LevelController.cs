@@ -16,9 +16,9 @@ public class LevelController : MonoBehaviour {
 	private bool isEndLevel				= false;
 	private bool isRestart				= false;
 	private GameObject player;
-	private CharacterMotor characterContoller;
+	private CharacterMotor characterController;
 	private MouseLook mouseLook;
-	private PlatformsContorller platformsContoller;
+	private PlatformsContorller platformsController;
 	private GameObject existingPlatform;
 	[System.NonSerialized]
 	public int endGameLevel				= 2;
@@ -28,7 +28,7 @@ public class LevelController : MonoBehaviour {
 	public List<GameObject> levels				= new List<GameObject>();
 	public List<GameObject> finalCamers			= new List<GameObject>();
 	public float printLevelTime 						= 2f;
-	private float printLeveTimer						= 0;
+	private float printLevelTimer						= 0;
 	public GameObject menu;
 
 
@@ -40,8 +40,8 @@ public class LevelController : MonoBehaviour {
 	
 	private void Awake() {
 		player						= GameObject.Find("Player");
-		characterContoller			= player.GetComponent<CharacterMotor>();
-		platformsContoller			= player.GetComponent<PlatformsContorller>();
+		characterController			= player.GetComponent<CharacterMotor>();
+		platformsController			= player.GetComponent<PlatformsContorller>();
 		mouseLook					= mainCamera.GetComponent<MouseLook>();
 		timer						= GameObject.Find("Timer").GetComponent<TimerController>();
 		
@@ -59,12 +59,12 @@ public class LevelController : MonoBehaviour {
 	private void ChangePlayerController(bool state) {
 		mainCamera.gameObject.SetActive(state);
 
-		characterContoller.SetControllable(state);
+		characterController.SetControllable(state);
 		player.GetComponent<MouseLook>().enabled = state;
 		mouseLook.enabled = state;
-		characterContoller.isObstacleCollider = false;
+		characterController.isObstacleCollider = false;
 
-		characterContoller.SetVelocity(Vector3.down);
+		characterController.SetVelocity(Vector3.down);
 	}
 
 	// Start end game
@@ -102,7 +102,7 @@ public class LevelController : MonoBehaviour {
 			// Requires a child named EndLevel under a scene object with the same name as the
 			// level.
 			GameObject.Find(levels[level].name + "/EndLevel").GetComponent<EndLevelController>().ResetScale();
-			platformsContoller.FirstPlatform();
+			platformsController.FirstPlatform();
 			
 			// Clear every platform
 			ClearPlatform();
@@ -154,18 +154,18 @@ public class LevelController : MonoBehaviour {
 		finalCamers[prevLevel].gameObject.SetActive(true);
 		
 		// StartOnLevel loads the next level once this countdown drops below zero in Update.
-		printLeveTimer 			= printLevelTime;
+		printLevelTimer 			= printLevelTime;
 		
 		// Change player controller state
 		ChangePlayerController(false);
 
 		// Align platforms
-		foreach (var element in platformsContoller.listPlatforms) {
+		foreach (var element in platformsController.listPlatforms) {
 			// Leaves static copies of the placed platforms visible behind the final camera.
 			// ClearPlatform removes them on the next start.
-			Instantiate(platformsContoller.platform, element.position, element.rotation);
+			Instantiate(platformsController.platform, element.position, element.rotation);
 		}
-		platformsContoller.listPlatforms.Clear();
+		platformsController.listPlatforms.Clear();
 	}
 	
 	// Setup level
@@ -179,12 +179,12 @@ public class LevelController : MonoBehaviour {
 		player.transform.position				= platformPosition + Vector3.up * 2;
 		player.transform.rotation				= Quaternion.Euler(playerRotation);
 
-		platformsContoller.listPlatforms.Clear();
-		existingPlatform						= (GameObject)Instantiate(platformsContoller.platform, platformPosition, Quaternion.Euler(platformRotation));
+		platformsController.listPlatforms.Clear();
+		existingPlatform						= (GameObject)Instantiate(platformsController.platform, platformPosition, Quaternion.Euler(platformRotation));
 		
-		platformsContoller.existingPlatform			= existingPlatform;
+		platformsController.existingPlatform			= existingPlatform;
 		PlatformsContorller.PlatformSettings element		= new PlatformsContorller.PlatformSettings(platformPosition, Quaternion.Euler(platformRotation));
-		platformsContoller.listPlatforms.Add(element);
+		platformsController.listPlatforms.Add(element);
 
 	}
 	
@@ -202,8 +202,8 @@ public class LevelController : MonoBehaviour {
 	private void Update () {
 		// A restart only counts while the player is controllable, so it is ignored during the
 		// final camera and in the menu.
-		if (Input.GetButtonUp("Restart") || characterContoller.isObstacleCollider) {
-			if (characterContoller.canControl) {
+		if (Input.GetButtonUp("Restart") || characterController.isObstacleCollider) {
+			if (characterController.canControl) {
 				isRestart			= true;
 			}
 		}
@@ -215,13 +215,13 @@ public class LevelController : MonoBehaviour {
 		if (isEndLevel) {
 			if (Input.GetButton("Jump")) {
 				// Jump skips the rest of the wait.
-				printLeveTimer			= -0.01f;	
+				printLevelTimer			= -0.01f;	
 			}
 			
-			printLeveTimer				-= Time.deltaTime;
+			printLevelTimer				-= Time.deltaTime;
 		}
 		
-		if(isEndLevel && printLeveTimer < 0) {
+		if(isEndLevel && printLevelTimer < 0) {
 			StartOnLevel(level);	
 		}
 		

@@ -14,11 +14,11 @@ public class Menu : MonoBehaviour {
 	private float distance;
 
 	public GameObject mainMenu;
-	private MenuController menuContorller;
+	private MenuController menuController;
 
 	private void Awake() {
 		menuCube			= cube.GetComponent<MenuCube>();
-		menuContorller		= mainMenu.GetComponent<MenuController>();
+		menuController		= mainMenu.GetComponent<MenuController>();
 	}
 
 	/// <summary>
@@ -41,15 +41,15 @@ public class Menu : MonoBehaviour {
 	/// </summary>
 	private void OnMouseUp() {
 		if (label == "Start game") {
-			menuContorller.action 		= label;
+			menuController.action 		= label;
 		}
 
 		if (label == "Choose level") {
-			menuContorller.action 		= label;
+			menuController.action 		= label;
 		}
 		
 		if (label == "Exit") {
-			menuContorller.action 		= label;
+			menuController.action 		= label;
 		}
 	}
 

@@ -4,7 +4,7 @@ public class PauseMenuController : MonoBehaviour {
 	private LevelController levelController;
 	
 	private GameObject player;
-	private CharacterMotor characterContoller;
+	private CharacterMotor characterController;
 
 	private MouseLook mouseLook;
 	
@@ -22,7 +22,7 @@ public class PauseMenuController : MonoBehaviour {
 	
 	private void Awake() {
 		player								= GameObject.Find("Player");
-		characterContoller					= player.GetComponent<CharacterMotor>();
+		characterController					= player.GetComponent<CharacterMotor>();
 		mouseLook							= mainCamera.GetComponent<MouseLook>();
 		levelController						= GameObject.Find("LevelController").GetComponent<LevelController>();
 		
@@ -66,7 +66,7 @@ public class PauseMenuController : MonoBehaviour {
 				Screen.lockCursor 			= false;
 				Screen.showCursor 			= true;
 				mouseLook.enabled			= false;
-				characterContoller.SetControllable(false);
+				characterController.SetControllable(false);
 				player.GetComponent<MouseLook>().enabled = false;
 
 				
@@ -75,7 +75,7 @@ public class PauseMenuController : MonoBehaviour {
 					Screen.lockCursor 			= true;
 					Screen.showCursor 			= false;
 					mouseLook.enabled			= true;
-					characterContoller.SetControllable(true);
+					characterController.SetControllable(true);
 					player.GetComponent<MouseLook>().enabled = true;
 
 					

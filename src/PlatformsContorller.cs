@@ -7,7 +7,7 @@ public class PlatformsContorller : MonoBehaviour {
 	public GameObject existingPlatform;
 	[System.NonSerialized]
 	public List<PlatformSettings> listPlatforms		= new List<PlatformSettings>();
-	private CharacterMotor characterContoller;
+	private CharacterMotor characterController;
 
 	// Place of a platform
 	public class PlatformSettings {
@@ -21,7 +21,7 @@ public class PlatformsContorller : MonoBehaviour {
 	}
 
 	private void Awake() {
-		characterContoller			= GetComponent<CharacterMotor>();
+		characterController			= GetComponent<CharacterMotor>();
 	}
 
 	// Forget the placed platforms
@@ -31,7 +31,7 @@ public class PlatformsContorller : MonoBehaviour {
 
 	private void Update() {
 		// Moves the existing platform 2 units below the player and records the place.
-		if (characterContoller.canControl && Input.GetButtonDown("Fire1")) {
+		if (characterController.canControl && Input.GetButtonDown("Fire1")) {
 			existingPlatform.transform.position	= transform.position + Vector3.down * 2;
 			listPlatforms.Add(new PlatformSettings(existingPlatform.transform.position, existingPlatform.transform.rotation));
 		}
