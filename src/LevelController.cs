@@ -183,8 +183,7 @@ public class LevelController : MonoBehaviour {
 		existingPlatform						= (GameObject)Instantiate(platformsController.platform, platformPosition, Quaternion.Euler(platformRotation));
 		
 		platformsController.existingPlatform			= existingPlatform;
-		PlatformsContorller.PlatformSettings element		= new PlatformsContorller.PlatformSettings(platformPosition, Quaternion.Euler(platformRotation));
-		platformsController.listPlatforms.Add(element);
+		platformsController.listPlatforms.Add(new PlatformsContorller.PlatformSettings(platformPosition, Quaternion.Euler(platformRotation)));
 
 	}
 	
