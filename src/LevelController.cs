@@ -190,8 +190,8 @@ public class LevelController : MonoBehaviour {
 	// Clear platform
 	private void ClearPlatform() {
 		// Matches by name only, so any object named Platform or Platform(Clone) is destroyed.
-		GameObject[] allGrass = FindObjectsOfType(typeof(GameObject)) as GameObject[];
-		foreach (GameObject element in allGrass) {
+		GameObject[] allObjects = FindObjectsOfType(typeof(GameObject)) as GameObject[];
+		foreach (GameObject element in allObjects) {
 			if (element.name == "Platform(Clone)" || element.name == "Platform") {
 				Destroy (element);
 			}
